@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.IO;
 using System.Windows.Forms;
 using BrightIdeasSoftware;
@@ -14,6 +16,7 @@ namespace TalreLio
         private readonly List<SFVfile> sfvFiles = new List<SFVfile>();
         private readonly ObjectListView sfvList = new ObjectListView { Dock = DockStyle.Top, Height = 200 };
         private readonly ObjectListView subList = new ObjectListView { Dock = DockStyle.Fill };
+        private readonly BackgroundWorker worker = new BackgroundWorker { WorkerReportsProgress = true };
 
         public MainForm(string[] folders)
         {
@@ -46,8 +49,19 @@ namespace TalreLio
                 var dialog = new FolderBrowserDialog();
                 if (dialog.ShowDialog(this) == DialogResult.OK) { AddFolder(dialog.SelectedPath); }
             };
+            var verifyButton = new Button { Text = "Verify", AutoSize = true };
+            verifyButton.Click += (s, e) =>
+            {
+                if (!worker.IsBusy) { worker.RunWorkerAsync(sfvFiles.ToArray()); }
+            };
+            worker.DoWork += (s, e) =>
+            {
+                foreach (var sfv in (SFVfile[])e.Argument) { sfv.Verify(() => worker.ReportProgress(0)); }
+            };
+            worker.ProgressChanged += RefreshLists;
+            worker.RunWorkerCompleted += RefreshLists;
             var buttons = new FlowLayoutPanel { Dock = DockStyle.Top, AutoSize = true };
-            buttons.Controls.Add(addButton);
+            buttons.Controls.AddRange(new Control[] { addButton, verifyButton });
             Controls.AddRange(new Control[] { subList, sfvList, buttons });
             foreach (var folder in folders) { AddFolder(folder); }
         }
@@ -66,6 +80,12 @@ namespace TalreLio
                 sfvFiles.Add(new SFVfile(path, Path.GetDirectoryName(path).Substring(folder.Length)));
             }
             sfvList.SetObjects(sfvFiles);
+        }
+
+        private void RefreshLists(object sender, EventArgs e)
+        {
+            sfvList.BuildList();
+            subList.BuildList();
         }
 
         private static OLVColumn Column(string title, int width, AspectGetterDelegate aspectGetter)

@@ -58,4 +58,27 @@ public class SFVfileTests : IDisposable
         lists[1].Items[0].Selected = true;
         Assert.Equal("b.txt", lists[0].Items.Cast<ListViewItem>().Single().Text);
     }
+
+    [Theory]
+    [InlineData("a.sfv", "a.txt 363A3020", "b.txt 363A3020", "363A3020")]
+    [InlineData("a.md5", "b1946ac92492d2347c6235b4d2611184  a.txt", "b1946ac92492d2347c6235b4d2611184  b.txt", "B1946AC92492D2347C6235B4D2611184")]
+    public void VerifyGivesIntegrityOfIntactAndAlteredFiles(string name, string intact, string altered, string hash)
+    {
+        File.WriteAllText(Path.Combine(folder, "b.txt"), "altered\n");
+        var sfv = new SFVfile(Write(name, intact, altered), "");
+        sfv.Verify(() => { });
+        Assert.Equal(50, sfv.PercentIntegrity);
+        Assert.Equal(hash, sfv.SubFiles[0].FileHash);
+        Assert.Equal(100, sfv.SubFiles[1].Progress);
+    }
+
+    [Fact]
+    public void VerifyHashesEmptyFilesAndSkipsMissingOnes()
+    {
+        File.WriteAllText(Path.Combine(folder, "e.txt"), "");
+        var sfv = new SFVfile(Write("e.sfv", "e.txt 00000000", "missing.txt 00000000"), "");
+        sfv.Verify(() => { });
+        Assert.Equal(1, sfv.Verified);
+        Assert.Equal(new[] { "00000000", "" }, sfv.SubFiles.Select(s => s.FileHash));
+    }
 }

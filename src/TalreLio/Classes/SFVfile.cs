@@ -98,6 +98,21 @@ namespace TalreLio.Classes
             set { subFiles = value; }
         }
 
+        /// <summary>
+        /// Hashes the file of every entry that exists, counting them in Verified.
+        /// </summary>
+        public void Verify(Action report)
+        {
+            Verified = 0;
+            foreach (var sub in subFiles)
+            {
+                if (!sub.Exists) { continue; }
+                sub.ComputeHash(isMd5, report);
+                Verified++;
+                report();
+            }
+        }
+
         private string StripFile(string line)
         {
             // MD5 lines start with the 32-character hash, while SFV lines end with the 8-character
