@@ -32,9 +32,12 @@ public class SFVfileTests : IDisposable
     [Fact]
     public void SfvSkipsCommentsAndShortLinesAndCountsFoundFiles()
     {
-        var sfv = new SFVfile(Write("a.sfv", "; comment", "x 1", "a.txt 363A3020", "missing.txt 12345678"), "");
-        Assert.Equal(new[] { "a.txt", "missing.txt" }, sfv.SubFiles.Select(s => s.FileName));
-        Assert.Equal("50%", sfv.PercentFound);
+        var sfv = new SFVfile(Write("a.sfv", "; comment", "x 1", "a.txt 363A3020", "missing.txt 12345678", "m 12345678"), "");
+        Assert.Equal(new[] { "a.txt", "missing.txt", "m" }, sfv.SubFiles.Select(s => s.FileName));
+        Assert.Equal("33%", sfv.PercentFound);
+        var empty = new SFVfile(Write("c.sfv", "; only a comment"), "");
+        Assert.Equal("0%", empty.PercentFound);
+        Assert.Equal(0, empty.PercentIntegrity);
     }
 
     [Fact]

@@ -66,7 +66,8 @@ namespace TalreLio.Classes
                     if (subFiles[i].Hash.ToUpper() == subFiles[i].FileHash.ToUpper()) { counter++; }
                 }
                 // This equals counter / count * 100, so 3 matches out of 4 entries give 75. With
-                // no entries the float division is 0/0, which gives NaN.
+                // no entries it is 0, as 0/0 would give NaN.
+                if (subFiles.Count == 0) { return 0; }
                 return (int)Math.Round(((float)(counter * 100) / (float)(subFiles.Count * 100)) * 100, 0);
             }
         }
@@ -80,6 +81,7 @@ namespace TalreLio.Classes
                 {
                     if (sub.Exists) { counter++; }
                 }
+                if (subFiles.Count == 0) { return "0%"; }
                 return Math.Round(((float)(counter * 100) / (float)(subFiles.Count * 100)) * 100, 0) + "%";
             }
         }
@@ -137,7 +139,7 @@ namespace TalreLio.Classes
             }
             // An SFV name drops the last 9 characters: 8 for the CRC32 and one separator. For
             // example, "a.txt 1234ABCD" gives "a.txt".
-            if (con.Length > 10) { return con.Substring(0, con.Length - 9); }
+            if (con.Length > 9) { return con.Substring(0, con.Length - 9); }
             return null;
         }
 
