@@ -128,24 +128,24 @@ namespace TalreLio.Classes
             return line.Substring(line.Length - 8, 8);
         }
 
-        private string StripHash(string con)
+        private string StripHash(string line)
         {
             // An MD5 name starts after the hash and two separator characters, at index 34. A line
             // of 34 characters or fewer gives a null name.
             if (isMd5)
             {
-                if (con.Length > 34) { return con.Substring(34); }
+                if (line.Length > 34) { return line.Substring(34); }
                 return null;
             }
             // An SFV name drops the last 9 characters: 8 for the CRC32 and one separator. For
             // example, "a.txt 1234ABCD" gives "a.txt".
-            if (con.Length > 9) { return con.Substring(0, con.Length - 9); }
+            if (line.Length > 9) { return line.Substring(0, line.Length - 9); }
             return null;
         }
 
-        private static bool StringIsEmpty(string p)
+        private static bool StringIsEmpty(string value)
         {
-            return string.IsNullOrEmpty(p);
+            return string.IsNullOrEmpty(value);
         }
 
         private static string[] CleanUpArray(string[] content)
