@@ -68,7 +68,7 @@ namespace TalreLio.Classes
                 // This equals counter / count * 100, so 3 matches out of 4 entries give 75. With
                 // no entries it is 0, as 0/0 would give NaN.
                 if (subFiles.Count == 0) { return 0; }
-                return (int)Math.Round(((float)(counter * 100) / (float)(subFiles.Count * 100)) * 100, 0);
+                return (int)Math.Round(((float)(counter * 100) / (subFiles.Count * 100)) * 100, 0);
             }
         }
 
@@ -82,7 +82,7 @@ namespace TalreLio.Classes
                     if (sub.Exists) { counter++; }
                 }
                 if (subFiles.Count == 0) { return "0%"; }
-                return Math.Round(((float)(counter * 100) / (float)(subFiles.Count * 100)) * 100, 0) + "%";
+                return Math.Round(((float)(counter * 100) / (subFiles.Count * 100)) * 100, 0) + "%";
             }
         }
 
