@@ -170,8 +170,7 @@ namespace TalreLio.Classes
 
             newContent.RemoveAll(StringIsEmpty);
 
-            var newContent2 = newContent.ToArray();
-            return newContent2;
+            return newContent.ToArray();
         }
     }
 }
